@@ -121,13 +121,13 @@ namespace MupdfSharp
          pBounds = lPage.Document.Pages[lPage.Index];
       }
 
-      /// <summary>The page drawn at <paramref name="pDpi"/> dots an inch, turned by
+      /// <summary>The page drawn at <paramref name="pZoom"/> times its size in points, turned by
       /// <paramref name="pRotate"/> degrees, as the bytes of a PNG file.</summary>
-      public static byte[] DrawPage(IntPtr pContext, IntPtr pPage, float pDpi, int pRotate)
+      public static byte[] DrawPage(IntPtr pContext, IntPtr pPage, float pZoom, int pRotate)
       {
          Get<string>(pContext);
          Page lPage = Get<Page>(pPage);
-         return Stubs.Run.Program("mutool", "draw", "-q", "-F", "png", "-o", "-", "-r", pDpi.ToString(CultureInfo.InvariantCulture),
+         return Stubs.Run.Program("mutool", "draw", "-q", "-F", "png", "-o", "-", "-r", (pZoom * 72).ToString(CultureInfo.InvariantCulture),
             "-R", pRotate.ToString(), lPage.Document.Path, (lPage.Index + 1).ToString());
       }
 
