@@ -145,7 +145,12 @@ namespace Tests
                if (lNew)
                {
                   Thread.Sleep(100);
-                  lForm.BeginInvoke(new Action(() => pAnswer(lForm)));
+                  lForm.BeginInvoke(new Action(() =>
+                  {
+                     // A form shown again (LireBD keeps its Go to dialogs) may be answered again.
+                     lForm.VisibleChanged += (s, e) => { lock (Answered) Answered.Remove(lForm); };
+                     pAnswer(lForm);
+                  }));
                   return;
                }
                Thread.Sleep(50);

@@ -112,8 +112,8 @@ namespace LireBD
             CUtil.IniWriteValue(m_sIniFile, "Options", "Fondu", m_bFade.ToString());
             CUtil.IniWriteValue(m_sIniFile, "Options", "CouleurFondu", m_oFadeColor.ToArgb().ToString());
             CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseAuto", m_bLastImage.ToString());
-            CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseAuto", m_sLastImage);
-            CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseAuto", m_sReprise);
+            CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseAutoImage", m_sLastImage);
+            CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseListe", m_sReprise.Replace(Environment.NewLine, "|"));
             CUtil.IniWriteValue(m_sIniFile, "Options", "Freeimage", m_bFreeImage.ToString());
             SaveReprise();
             SaveRecentListe();

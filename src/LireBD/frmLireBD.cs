@@ -1986,7 +1986,7 @@ namespace LireBD
                 lDlgOpenImageEx.BringToFront();
                 if (lDlgOpenImageEx.ShowDialog() == DialogResult.OK)
                 {
-                    m_sRepertoire = lDlgOpenImageEx.FileDlgFileName.Substring(0, lDlgOpenImageEx.FileDlgFileName.LastIndexOf("\\"));
+                    m_sRepertoire = lDlgOpenImageEx.FileDlgFileName.Substring(0, lDlgOpenImageEx.FileDlgFileName.LastIndexOf(Path.DirectorySeparatorChar));
                     if (m_sRepertoire.Length > 0)
                     {
                         chargerFichier(lDlgOpenImageEx.FileDlgFileName, -1, true);
@@ -2070,7 +2070,7 @@ namespace LireBD
 
                         m_oGotoForm2 = null;
 
-                        m_sRepertoire = pFile_E.Substring(0, pFile_E.LastIndexOf("\\"));
+                        m_sRepertoire = pFile_E.Substring(0, pFile_E.LastIndexOf(Path.DirectorySeparatorChar));
 
                         DirectoryInfo lDirInfo = new DirectoryInfo(pFile_E);
                         if (lDirInfo.Exists)
@@ -2083,7 +2083,7 @@ namespace LireBD
                             {
                                 if (ArchiveImageLib.CUtil.FileIsCompatible(lFI.Name))
                                 {
-                                    chargerFichier(pFile_E + "\\" + lFI.Name);
+                                    chargerFichier(pFile_E + Path.DirectorySeparatorChar + lFI.Name);
                                     break;
                                 }
                             }
@@ -2122,7 +2122,7 @@ namespace LireBD
 
                         if (m_oListImage != null)
                         {
-                            m_oListImage.UseFreeImage = ImageProcessorLib.CUtil.FreeImageAvailableDll && m_oOptions.m_bFreeImage;
+                            m_oListImage.UseFreeImage = ArchiveImageLib.CUtil.FreeImageAvailable && m_oOptions.m_bFreeImage;
                             if (pIndex_E < m_oListImage.Count)
                             {
                                 if (pIndex_E >= 0)
