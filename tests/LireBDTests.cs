@@ -332,6 +332,9 @@ namespace Tests
          });
          Key(lForm, Keys.H);
          Assert.Equal(3, Book(lForm).Index);
+
+         Get<ToolStripComboBox>(lForm, "gotoCmbToolStripMenuItem").SelectedIndex = 1;
+         Assert.Equal(1, Book(lForm).Index);
          lForm.Close();
       }
 
@@ -355,6 +358,7 @@ namespace Tests
          Key(lForm, Keys.Right);
          Assert.Equal(lSecond, Book(lForm).FullName);
          Assert.Equal("1/3", Get<Label>(lForm, "lblIndex").Text);
+         Assert.Equal(3, Get<ToolStripComboBox>(lForm, "gotoCmbToolStripMenuItem").Items.Count);
          lForm.Close();
       }
 

@@ -2133,6 +2133,7 @@ namespace LireBD
 
                                 afficherImage(img);
                             }
+                            gotoCmbToolStripMenuItem.Items.Clear();
                             for (int i = 0; i < m_oListImage.Count; i++)
                             {
                                 gotoCmbToolStripMenuItem.Items.Add(i + 1);
