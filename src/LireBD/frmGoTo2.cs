@@ -22,8 +22,12 @@ namespace LireBD
             btnAnnuler.Text = CLanguage.GetLabel(CLanguage.eLanguageLabel.eAnnuler);
             m_oListImage = pListImage_E;
             trkPage.Maximum = Math.Max(0, pListImage_E.Count - 1);
-            trkPage.Value = Math.Max(0, Math.Min(pIndex_E, trkPage.Maximum));
-            trkPage_ValueChanged(this, EventArgs.Empty);
+            int lIndex = Math.Max(0, Math.Min(pIndex_E, trkPage.Maximum));
+            // ValueChanged, which draws the preview, fires only when the value changes
+            if (trkPage.Value == lIndex)
+                trkPage_ValueChanged(this, EventArgs.Empty);
+            else
+                trkPage.Value = lIndex;
         }
 
         private void trkPage_ValueChanged(object sender, EventArgs e)
