@@ -79,6 +79,7 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
 {
     char *data = read_file(path);
     const char *found = def ? def : "";
+    const char *value;
     char *line, *next;
     int in_section = 0, n = 0;
     for (line = data; line && *line; line = next) {
@@ -87,8 +88,8 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
         kind = is_section(line, section);
         if (kind >= 0)
             in_section = kind;
-        else if (in_section && key && key_value(line, key)) {
-            found = trim((char *)key_value(line, key));
+        else if (in_section && key && (value = key_value(line, key))) {
+            found = trim((char *)value);
             break;
         }
     }
