@@ -17,9 +17,11 @@ namespace Tests
    // Books that the tests read: pictures, ZIP/CBZ, RAR and PDF files in a new temporary folder.
    static class Books
    {
+      // A folder with no sibling, so that the search for a next volume, which moves on to the
+      // next sibling folder at a folder's end, never reaches another test's books.
       public static string NewFolder()
       {
-         string lDir = Path.Combine(Path.GetTempPath(), "lirebd-tests", Guid.NewGuid().ToString("N"));
+         string lDir = Path.Combine(Path.GetTempPath(), "lirebd-tests", Guid.NewGuid().ToString("N"), "books");
          Directory.CreateDirectory(lDir);
          return lDir;
       }
