@@ -21,6 +21,12 @@ namespace VallaFen {
         public APNGChunk() {
         }
 
+        public APNGChunk(string type, byte[] data) {
+            chunkType = type;
+            chunkData = data;
+            chunkLength = (uint)data.Length;
+        }
+
         /// <summary>
         /// Copies <paramref name="chunk"/>, which must be of type <paramref name="expectedType"/>,
         /// and hands its data to ParseData. The sequence number that opens an fdAT chunk is left
@@ -47,6 +53,10 @@ namespace VallaFen {
 
         public uint ChunkLength {
             get { return chunkLength; }
+        }
+
+        public byte[] ChunkData {
+            get { return chunkData; }
         }
 
         /// <summary>

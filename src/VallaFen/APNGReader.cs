@@ -3,8 +3,9 @@
  * can each be decoded into a Bitmap. APNG.Load first checks the eight-byte signature through
  * APNGHeader. It then keeps reading an APNGChunk, wraps it in a typed subclass chosen by its
  * four-character type, and appends it to a flat list until an IEND chunk arrives. Each fcTL chunk
- * opens a new frame that shares the last IHDR seen, later IDAT or fdAT chunks fill that frame's
- * data, and the final IEND is shared by every frame. Utils supplies the byte reading and
+ * opens a new frame that shares the last IHDR seen and the chunks (PLTE, tRNS...) read between it
+ * and the first data, later IDAT or fdAT chunks fill that frame's data, and the final IEND is
+ * shared by every frame. Utils supplies the byte reading and
  * big-endian integer parsing the typed chunks use to decode their fields.
  */
 using System;
@@ -501,6 +502,8 @@ namespace VallaFen {
             // png is the frame being filled. It stays null until the first fcTL chunk, so data
             // chunks read before that are kept only in the flat list.
             PNG png = null;
+            // Chunks of no known type read before the first data (PLTE, tRNS...), shared by every frame.
+            List<APNGChunk> ancillaryChunks = new List<APNGChunk>();
 
             do {
                 // A fresh base chunk is read each pass and replaced below by a typed wrapper when
@@ -545,6 +548,7 @@ namespace VallaFen {
                         png = new PNG();
                         png.FCTL = (fcTLChunk)apngChunk;
                         png.IHDR = this.ihdrChunk;
+                        png.Ancillary = ancillaryChunks;
                         pngs.Add(png);
                         break;
                     case IHDRChunk.NAME:
@@ -553,10 +557,9 @@ namespace VallaFen {
                         break;
                     case IDATChunk.NAME:
                         apngChunk = new IDATChunk(apngChunk);
-                        // PNG holds one IDAT, so when a frame has several data chunks only the
-                        // last one stays assigned.
+                        // A frame's data may span several chunks, kept in order.
                         if (png != null) {
-                            png.IDAT = (IDATChunk)apngChunk;
+                            png.IDAT.Add((IDATChunk)apngChunk);
                         }
                         break;
                     case fdATChunk.NAME:
@@ -567,7 +570,7 @@ namespace VallaFen {
                             // renamed fdATChunk instance is also the one added to the flat list,
                             // so its ChunkType reads IDAT there.
                             apngChunk.ChunkType = IDATChunk.NAME;
-                            png.IDAT = new IDATChunk(apngChunk);
+                            png.IDAT.Add(new IDATChunk(apngChunk));
                         }
                         break;
                     case IENDChunk.NAME:
@@ -576,6 +579,11 @@ namespace VallaFen {
                         // read after it because the loop condition stops on IEND.
                         for (int i = 0; i < pngs.Count; i++) {
                             pngs[i].IEND = (IENDChunk)apngChunk;
+                        }
+                        break;
+                    default:
+                        if (ihdrChunk != null && !chunks.Exists(c => c.ChunkType == IDATChunk.NAME)) {
+                            ancillaryChunks.Add(apngChunk);
                         }
                         break;
                 }
