@@ -37,7 +37,10 @@ namespace Tests
          Books.Picture(lDir, "cover.png", Color.Yellow);
          File.WriteAllText(Path.Combine(lDir, "notes.txt"), "x");
          string lNext = Directory.CreateDirectory(Path.Combine(lRoot, "vol2")).FullName;
-         Books.Picture(lNext, "a.png", Color.Red);
+         string lNextA = Books.Picture(lNext, "a.png", Color.Red);
+         // A next folder with no pictures of its own: its first subfolder in natural order.
+         for (int i = 2; i <= 10; i++)
+            Books.Picture(Directory.CreateDirectory(Path.Combine(lRoot, "vol3", "c" + i)).FullName, "a.png", Color.Red);
 
          CDirFile lBook = new CDirFile(lP2);
          Assert.Equal(4, lBook.Count);
@@ -50,6 +53,7 @@ namespace Tests
          Assert.Equal(0, lBook.Index);
          Assert.Equal(Color.Yellow.ToArgb(), Argb(lBook.ImageCouverture()));
          Assert.Equal(lNext, lBook.VolumeSuivant());
+         Assert.Equal(Path.Combine(lRoot, "vol3", "c2"), new CDirFile(lNextA).VolumeSuivant());
       }
 
       [Fact]
@@ -95,15 +99,18 @@ namespace Tests
       public void RarFileListsAndReadsItsPictures()
       {
          string lDir = Books.NewFolder();
+         byte[] lP1 = Books.Png(Color.Red), lP2 = Books.Png(Color.Green, 40, 40);
          string lCbr = Books.Rar(Path.Combine(lDir, "tome1.cbr"),
-            new KeyValuePair<string, byte[]>("p2.png", Books.Png(Color.Green)),
+            new KeyValuePair<string, byte[]>("p2.png", lP2),
             new KeyValuePair<string, byte[]>("info.txt", new byte[] { 1, 2 }),
-            new KeyValuePair<string, byte[]>("p1.png", Books.Png(Color.Red)));
+            new KeyValuePair<string, byte[]>("p1.png", lP1));
          Assert.True(CUtil.FileIsArchiveRar(lCbr));
          CZipFile lBook = new CZipFile(lCbr);
          Assert.Equal(2, lBook.Count);
          Assert.Equal(Color.Red.ToArgb(), Argb(lBook.ImageDebut()));
          Assert.Equal(Color.Green.ToArgb(), Argb(lBook.ImageSuivante()));
+         Assert.Equal(lP1.Length, lBook.LengthImage(0));
+         Assert.Equal(lP2.Length, lBook.LengthImage(1));
       }
 
       [Fact]
@@ -122,10 +129,22 @@ namespace Tests
          Assert.True(CPdfFileGS.VersionPdf);
          CPdfFileGS lGs = new CPdfFileGS(lPdf);
          Assert.Equal(2, lGs.Count);
+         // Read where it is: no copy in $Temp.
+         string lTemp = Environment.GetEnvironmentVariable("Temp");
+         Assert.False(File.Exists(Path.Combine(lTemp, "book.pdf")));
          Assert.Equal(new Size(150, 300), lGs.ImageDebut().Size);
          lGs.setHDQuality = true;
          Assert.Equal(new Size(600, 300), lGs.ImageSuivante().Size);
          lGs.Close();
+
+         // A name with a space is read from a copy in $Temp, deleted on Close.
+         string lSpaced = Path.Combine(Path.GetDirectoryName(lPdf), "my book.pdf");
+         File.Copy(lPdf, lSpaced);
+         lGs = new CPdfFileGS(lSpaced);
+         Assert.True(File.Exists(Path.Combine(lTemp, "mybook.pdf")));
+         Assert.Equal(2, lGs.Count);
+         lGs.Close();
+         Assert.False(File.Exists(Path.Combine(lTemp, "mybook.pdf")));
       }
 
       [Fact]
@@ -137,6 +156,8 @@ namespace Tests
          Assert.True(CUtil.FileIsArchive("a.CBR"));
          Assert.False(CUtil.FileIsCompatible("a.pdf"));
          Assert.False(CUtil.FileIsArchivePdf("a.txt"));
+         Assert.False(CUtil.FileIsArchiveRar(Path.Combine("v1.0", "LICENSE")));
+         Assert.False(CUtil.FileIsArchivePdf(Path.Combine("v1.0", "LICENSE")));
 
          string lFile = Books.Picture(Books.NewFolder(), "a.png", Color.Blue, 5, 4);
          Assert.True(CUtil.FreeImageAvailable);

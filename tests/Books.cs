@@ -17,11 +17,21 @@ namespace Tests
    // Books that the tests read: pictures, ZIP/CBZ, RAR and PDF files in a new temporary folder.
    static class Books
    {
+      static readonly string Root = Path.Combine(Path.GetTempPath(), "lirebd-tests");
+
+      // The books go when the tests end, so that nothing stays in $Temp.
+      static Books()
+      {
+         EventHandler lDelete = (s, e) => { if (Directory.Exists(Root)) Directory.Delete(Root, true); };
+         AppDomain.CurrentDomain.DomainUnload += lDelete;
+         AppDomain.CurrentDomain.ProcessExit += lDelete;
+      }
+
       // A folder with no sibling, so that the search for a next volume, which moves on to the
       // next sibling folder at a folder's end, never reaches another test's books.
       public static string NewFolder()
       {
-         string lDir = Path.Combine(Path.GetTempPath(), "lirebd-tests", Guid.NewGuid().ToString("N"), "books");
+         string lDir = Path.Combine(Root, Guid.NewGuid().ToString("N"), "books");
          Directory.CreateDirectory(lDir);
          return lDir;
       }

@@ -252,8 +252,7 @@ namespace ArchiveImageLib
                     break;
             }
             // System-flagged siblings are skipped. A sibling with files wins; failing that, its
-            // first subdirectory, taken in the unsorted GetDirectories order, is accepted if it
-            // holds files.
+            // first subdirectory in natural order is accepted if it holds files.
             while (pos < listRepertoire.Length)
             {
                 //Test si on a pas affaire a des fichiers systemes !
@@ -265,12 +264,14 @@ namespace ArchiveImageLib
                         return m_sVolumeSuivant;
                     }
                     //Si on ne trouve pas d'image !!! 
+                    DirectoryInfo[] listSousRepertoire = listRepertoire[pos].GetDirectories();
+                    Array.Sort(listSousRepertoire, StringLogicalComparer.Default);
                     if (
-                        (listRepertoire[pos].GetDirectories().Length > 0) && 
-                        CUtil.FileExistsInDir(listRepertoire[pos].GetDirectories()[0].FullName)
+                        (listSousRepertoire.Length > 0) && 
+                        CUtil.FileExistsInDir(listSousRepertoire[0].FullName)
                        )
                     {
-                        m_sVolumeSuivant = listRepertoire[pos].GetDirectories()[0].FullName;
+                        m_sVolumeSuivant = listSousRepertoire[0].FullName;
                         return m_sVolumeSuivant;
                     }
                 }

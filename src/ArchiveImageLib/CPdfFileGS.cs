@@ -22,7 +22,7 @@ namespace ArchiveImageLib
         //******************************************************
         public string RemoveSpecialChars(string input)
         {
-            return Regex.Replace(input, @"[^0-9a-zA-Z\.\\_\-\:\(\)\[\]]", string.Empty);
+            return Regex.Replace(input, @"[^0-9a-zA-Z\.\\/_\-\:\(\)\[\]]", string.Empty);
         }
 
         //******************************************************

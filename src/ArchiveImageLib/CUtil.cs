@@ -90,9 +90,9 @@ namespace ArchiveImageLib
                 // La dll n'est pas présente
                 return (false);
             }
-            if (pFile_E.LastIndexOf(".") > 0)
+            if ((pFile_E.LastIndexOf(".") > 0) && (Path.GetExtension(pFile_E) != ""))
             {
-                // Il y a un "." dans le fichier
+                // Il y a une extension de fichier
                 if (CUtil.FORMAT_ARCHIVE_RAR.Contains("*" + Path.GetExtension(pFile_E.ToUpper())))
                 {
                     return (true);
@@ -111,9 +111,9 @@ namespace ArchiveImageLib
         //********************************************************************
         public static bool FileIsArchivePdf(string pFile_E)
         {
-            if ((CPdfFile.VersionPdf) && (pFile_E.LastIndexOf(".") > 0))
+            if ((CPdfFile.VersionPdf) && (pFile_E.LastIndexOf(".") > 0) && (Path.GetExtension(pFile_E) != ""))
             {
-                // Il y a un "." dans le fichier et la dll PDF  est installée
+                // Il y a une extension de fichier et la dll PDF  est installée
                 if (CUtil.FORMAT_ARCHIVE_PDF.Contains("*" + Path.GetExtension(pFile_E.ToUpper())))
                 {
                     return (true);

@@ -32,9 +32,9 @@ namespace ArchiveImageLib
         /// </summary>
         private List<string> m_ListFile = new List<string>();
         /// <summary>
-        /// Uncompressed sizes, appended in the order entries are read from the archive.
+        /// Uncompressed sizes, by entry name.
         /// </summary>
-        private List<long> m_Length = new List<long>();
+        private Dictionary<string, long> m_Length = new Dictionary<string, long>();
         /// <summary>
         /// Position of the current page; the setter stores any value unchecked, so callers keep it
         /// within 0..Count-1 before Name or ImageCourante read it.
@@ -230,7 +230,7 @@ namespace ArchiveImageLib
                         if (CUtil.FileIsImage(entry.Name))
                         {
                             m_ListFile.Add(entry.Name);
-                            m_Length.Add(entry.Size);
+                            m_Length[entry.Name] = entry.Size;
                             m_iLength += entry.Size;
                         }
                     }
@@ -271,7 +271,7 @@ namespace ArchiveImageLib
                     if (!item.IsDirectory && CUtil.FileIsImage(item.FileName))
                     {
                         m_ListFile.Add(item.FileName);
-                        m_Length.Add(item.UnpackedSize);
+                        m_Length[item.FileName] = item.UnpackedSize;
                         m_iLength += item.UnpackedSize;
                     }
                 }
@@ -661,11 +661,11 @@ namespace ArchiveImageLib
         public long getLength(int pIndex)
         {
             // There is no bounds check, so an index outside the list throws.
-            return m_Length[pIndex];
+            return m_Length[m_ListFile[pIndex]];
         }
         public override long LengthImage(int pIndex)
         {
-            return m_Length[pIndex];
+            return m_Length[m_ListFile[pIndex]];
         }
             #endregion
     }
