@@ -95,14 +95,19 @@ namespace Tests
             Books.Picture(lPics, lName, Color.Red);
          string lRar = Books.Rar(Path.Combine(m_sDir, "book.cbr"),
             new KeyValuePair<string, byte[]>("r1.png", Books.Png(Color.Red)), new KeyValuePair<string, byte[]>("r2.png", Books.Png(Color.Blue)));
+         // A folder of series: the first in natural order.
+         for (int i = 2; i <= 10; i++)
+            Books.Picture(Directory.CreateDirectory(Path.Combine(m_sDir, "series", "s" + i)).FullName, "a.png", Color.Red);
          string lIni = Ini();
+         Directory.SetCurrentDirectory(m_sDir);
          var lCases = new[]
          {
-            Tuple.Create(Path.Combine(lPics, "p2.png"), "pics  :  p2.png", "2/3"),
+            Tuple.Create(Path.Combine("pics", "p2.png"), "pics  :  p2.png", "2/3"),
             Tuple.Create(Cbz("book.cbz", 2), "book  :  p1.png", "1/2"),
             Tuple.Create(lRar, "book  :  r1.png", "1/2"),
             Tuple.Create(Books.Pdf(Path.Combine(m_sDir, "book.pdf"), new Size(100, 150), new Size(100, 150), new Size(100, 150)), "book  :  ", "1/3"),
             Tuple.Create(lPics, "pics  :  p1.png", "1/3"),
+            Tuple.Create(Path.Combine(m_sDir, "series"), "s2  :  a.png", "1/1"),
          };
          foreach (var lCase in lCases)
          {
@@ -156,6 +161,10 @@ namespace Tests
          Assert.Equal(420, lImage.Width);
          Key(lForm, Keys.Multiply);
          Assert.Equal(new Size(200, 300), lImage.Size);
+         Assert.EndsWith("(none)", lForm.Text);
+         Key(lForm, Keys.D2 | Keys.Control);
+         Assert.EndsWith("(auto)", lForm.Text);
+         Key(lForm, Keys.NumPad1 | Keys.Control);
          Assert.EndsWith("(none)", lForm.Text);
          Key(lForm, Keys.Left | Keys.Control);
          Assert.Equal(0, lImage.Left);

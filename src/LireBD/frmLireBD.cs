@@ -87,7 +87,7 @@ namespace LireBD
                 }
 
                 // file
-                chargerFichier(args[0], -1, true);
+                chargerFichier(Path.GetFullPath(args[0]), -1, true);
             }
             else if (m_oOptions.m_bLastImage && (m_oOptions.m_sLastImage != ""))
             {
@@ -1660,10 +1660,10 @@ namespace LireBD
                             case Keys.NumPad5:
                                 if (e.Control)
                                 {
-                                    int Pos = int.Parse(e.KeyValue.ToString()) - 97;
+                                    int Pos = (int)e.KeyCode - 97;
                                     if (Pos < Enum.GetValues(typeof(CUtil.teZoom)).Length)
                                     {
-                                        m_oOptions.m_eZoomType = (CUtil.teZoom)(int.Parse(e.KeyValue.ToString()) - 97);
+                                        m_oOptions.m_eZoomType = (CUtil.teZoom)((int)e.KeyCode - 97);
                                         TailleImage();
                                         Text = Text + " (" + m_oOptions.m_sZoom + ")";
                                     }
@@ -1676,9 +1676,9 @@ namespace LireBD
                             case Keys.D5:
                                 if (e.Control)
                                 {
-                                    if (((int)int.Parse(e.KeyValue.ToString()) - 49) < Enum.GetValues(typeof(CUtil.teZoom)).Length)
+                                    if (((int)e.KeyCode - 49) < Enum.GetValues(typeof(CUtil.teZoom)).Length)
                                     {
-                                        m_oOptions.m_eZoomType = (CUtil.teZoom)(int.Parse(e.KeyValue.ToString()) - 49);
+                                        m_oOptions.m_eZoomType = (CUtil.teZoom)((int)e.KeyCode - 49);
                                         TailleImage();
                                         Text = Text + " (" + m_oOptions.m_sZoom + ")";
                                     }
@@ -2141,7 +2141,9 @@ namespace LireBD
                         }
                         else if (System.IO.Directory.Exists(pFile_E) && (System.IO.Directory.GetDirectories(pFile_E).Length > 0))
                         {
-                            foreach (string lDir in System.IO.Directory.GetDirectories(pFile_E))
+                            string[] lDirs = System.IO.Directory.GetDirectories(pFile_E);
+                            Array.Sort(lDirs, StringLogicalComparer.Default);
+                            foreach (string lDir in lDirs)
                             {
                                 chargerFichier(lDir);
                                 if (m_oListImage != null)
