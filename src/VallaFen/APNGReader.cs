@@ -5,8 +5,8 @@
  * four-character type, and appends it to a flat list until an IEND chunk arrives. Each fcTL chunk
  * opens a new frame that shares the last IHDR seen and the chunks (PLTE, tRNS...) read between it
  * and the first data, later IDAT or fdAT chunks fill that frame's data, and the final IEND is
- * shared by every frame. Utils supplies the byte reading and
- * big-endian integer parsing the typed chunks use to decode their fields.
+ * shared by every frame. Utils supplies the byte reading and big-endian integer parsing the typed
+ * chunks use to decode their fields.
  */
 using System;
 using System.Text;
