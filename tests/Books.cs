@@ -19,12 +19,10 @@ namespace Tests
    {
       static readonly string Root = Path.Combine(Path.GetTempPath(), "lirebd-tests");
 
-      // The books go when the tests end, so that nothing stays in $Temp.
+      // The books go when the tests' AppDomain unloads, so that nothing stays in $Temp.
       static Books()
       {
-         EventHandler lDelete = (s, e) => { if (Directory.Exists(Root)) Directory.Delete(Root, true); };
-         AppDomain.CurrentDomain.DomainUnload += lDelete;
-         AppDomain.CurrentDomain.ProcessExit += lDelete;
+         AppDomain.CurrentDomain.DomainUnload += (s, e) => { if (Directory.Exists(Root)) Directory.Delete(Root, true); };
       }
 
       // A folder with no sibling, so that the search for a next volume, which moves on to the
