@@ -1715,7 +1715,7 @@ namespace LireBD
                             ModePleinEcran();
                             e.Handled = true;
                             break;
-                        case (char)Keys.Escape:
+                        case (char)Keys.Escape when (Control.ModifierKeys & Keys.Control) == 0:
                             if (m_bPleinEcran)
                             {
                                 ModePleinEcran();
