@@ -1663,7 +1663,7 @@ namespace LireBD
                                     int Pos = (int)e.KeyCode - 97;
                                     if (Pos < Enum.GetValues(typeof(CUtil.teZoom)).Length)
                                     {
-                                        m_oOptions.m_eZoomType = (CUtil.teZoom)((int)e.KeyCode - 97);
+                                        m_oOptions.m_eZoomType = (CUtil.teZoom)Pos;
                                         TailleImage();
                                         Text = Text + " (" + m_oOptions.m_sZoom + ")";
                                     }
