@@ -72,6 +72,8 @@ namespace Tests
          Assert.Equal("p10.png", lBook.Name);
          Assert.Equal(Path.Combine(lDir, "tome2.cbz"), lBook.VolumeSuivant());
          lBook.Close();
+         // The archives' assembly resolver answers no other assembly's name.
+         Assert.Throws<FileNotFoundException>(() => System.Reflection.Assembly.Load("NoSuchAssembly"));
       }
 
       [Fact]
@@ -143,6 +145,8 @@ namespace Tests
          lGs = new CPdfFileGS(lSpaced);
          Assert.True(File.Exists(Path.Combine(lTemp, "mybook.pdf")));
          Assert.Equal(2, lGs.Count);
+         // Its next volume is looked for beside the PDF, not beside the copy.
+         Assert.Equal(Books.Picture(Path.GetDirectoryName(lPdf), "tome2.png", Color.Red), lGs.VolumeSuivant());
          lGs.Close();
          Assert.False(File.Exists(Path.Combine(lTemp, "mybook.pdf")));
       }

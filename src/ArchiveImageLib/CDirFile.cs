@@ -235,7 +235,7 @@ namespace ArchiveImageLib
                 return m_sVolumeSuivant;
 
             DirectoryInfo repertoire = new DirectoryInfo(m_sRepertoire);
-            DirectoryInfo[] listRepertoire = repertoire.Parent.GetDirectories();
+            DirectoryInfo[] listRepertoire = repertoire.Parent == null ? new DirectoryInfo[0] : repertoire.Parent.GetDirectories();
             int pos = 0;
             bool lFindPosCourant = false;
 

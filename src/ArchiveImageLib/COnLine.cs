@@ -32,8 +32,8 @@ namespace ArchiveImageLib
             onlineTag = COnlineElement.getOnlineElement(aOnlinetag);
 
             Uri url = new Uri(pAdress_E, UriKind.Absolute);
-            System.Windows.Forms.WebBrowser wb = new System.Windows.Forms.WebBrowser();
-            wb.Navigate(url);
+            using (System.Windows.Forms.WebBrowser wb = new System.Windows.Forms.WebBrowser())
+                wb.Navigate(url);
 
             if (Directory.Exists(pAdress_E))
             {

@@ -90,6 +90,7 @@ namespace ArchiveImageLib
                 NativeMethodsPdf.CloseDocument(m_oDoc);
                 NativeMethodsPdf.CloseStream(m_oStm);
                 NativeMethodsPdf.FreeContext(m_oCtx);
+                GC.SuppressFinalize(this);
             }
             catch { }
         }
@@ -253,17 +254,16 @@ namespace ArchiveImageLib
         //******************************************************
         public Image ExtractImage(int pInd_E)
         {
+            IntPtr page = IntPtr.Zero;
             try
             {
-                IntPtr page = NativeMethodsPdf.LoadPage(m_oDoc, pInd_E);
+                page = NativeMethodsPdf.LoadPage(m_oDoc, pInd_E);
                 MupdfSharp.Rectangle bnds = new MupdfSharp.Rectangle();
 
                 NativeMethodsPdf.BoundPage(m_oDoc, page, ref bnds);
                 int rotate = -1; // rotate is degrees,  > 360 or < 0 means no rotation
 
                 Image rtn = RenderPage(m_oCtx, m_oDoc, page, bnds, m_sDPI, rotate);
-
-                NativeMethodsPdf.FreePage(m_oDoc, page);
 
 
                 return(rtn);
@@ -274,6 +274,8 @@ namespace ArchiveImageLib
             }
             finally
             {
+                if (page != IntPtr.Zero)
+                    NativeMethodsPdf.FreePage(m_oDoc, page);
             }
             return (null);
         }
@@ -284,7 +286,7 @@ namespace ArchiveImageLib
             {
                 try
                 {
-                    NativeMethodsPdf.NewContext();
+                    NativeMethodsPdf.FreeContext(NativeMethodsPdf.NewContext());
                     return (true);
                 }
                 catch (Exception)
@@ -364,7 +366,7 @@ namespace ArchiveImageLib
             // s'il n'y en a pas, on prend le dossier suivant...
             if (_filCompatibleArray.Length == 0)
             {
-                DirectoryInfo[] _dirArray = _dicInfo.Parent.Parent.GetDirectories();
+                DirectoryInfo[] _dirArray = _dicInfo.Parent.Parent == null ? new DirectoryInfo[0] : _dicInfo.Parent.Parent.GetDirectories();
                 _dirArray = _dirArray.Where(w => StringLogicalComparer.Compare(w.FullName, Path.GetDirectoryName(m_sFileName))> 0).ToArray();
                 
                 // on trie les dossiers et on traite le 1er
@@ -388,9 +390,11 @@ namespace ArchiveImageLib
                     if (zipF.Count > 0)
                     {
                         m_sVolumeSuivant = _filCompatibleArray[_i].FullName;
+                        zipF.Close();
                         return (m_sVolumeSuivant);
                     }
 
+                    zipF.Close();
                     zipF = null;
                     GC.Collect();
 
@@ -402,9 +406,11 @@ namespace ArchiveImageLib
                     if (pdfF.Count > 0)
                     {
                         m_sVolumeSuivant = _filCompatibleArray[_i].FullName;
+                        pdfF.Close();
                         return (m_sVolumeSuivant);
                     }
 
+                    pdfF.Close();
                     pdfF = null;
                     GC.Collect();
                 }
@@ -427,7 +433,7 @@ namespace ArchiveImageLib
 
         public override long LengthImage(int pIndex)
         {
-            return (m_iLength / m_ListPage.Count);
+            return (m_ListPage.Count == 0 ? 0 : m_iLength / m_ListPage.Count);
         }
         
         #endregion

@@ -31,6 +31,7 @@ namespace ArchiveImageLib
         private List<string> m_ListPage = new List<string>();
 
         private string m_sFileName;
+        private string m_sSourceFileName;
         private string m_sVolumeName;
         private int m_iCurrentImage;
         private long m_iLength;
@@ -73,6 +74,7 @@ namespace ArchiveImageLib
             
             
             m_sFileName = TmpStr;
+            m_sSourceFileName = pFileName_E;
 
             InitPdfList();
 
@@ -125,15 +127,15 @@ namespace ArchiveImageLib
 
             try
             {
-                m_iLength = 0;
+                m_iLength = new FileInfo(m_sFileName).Length;
 
                 string dec;
 
-                if (m_iLength > 999L)
+                if (m_oPdf.PageCount > 999)
                 {
                     dec = "0000";
                 }
-                else if (m_iLength > 99L)
+                else if (m_oPdf.PageCount > 99)
                 {
                     dec = "000";
                 }
@@ -361,15 +363,16 @@ namespace ArchiveImageLib
             if (m_sVolumeSuivant != null)
                 return (m_sVolumeSuivant);
 
-            DirectoryInfo _dicInfo = new DirectoryInfo(m_sFileName);
+            DirectoryInfo _dicInfo = new DirectoryInfo(m_sSourceFileName);
             FileInfo[] _filArray = _dicInfo.Parent.GetFiles();
+            Array.Sort(_filArray, StringLogicalComparer.Default);
 
             int _i = 0;
             bool _find = false;
             // On cherche le fichier courant
             for (; _i < _filArray.Length && !_find; _i++)
             {
-                if (_filArray[_i].FullName == m_sFileName)
+                if (_filArray[_i].FullName == m_sSourceFileName)
                 {
                     _find = true;
                 }
@@ -384,9 +387,11 @@ namespace ArchiveImageLib
                     if (zipF.Count > 0)
                     {
                         m_sVolumeSuivant = _filArray[_i].FullName;
+                        zipF.Close();
                         return (m_sVolumeSuivant);
                     }
 
+                    zipF.Close();
                     zipF = null;
                     GC.Collect();
 
@@ -410,7 +415,7 @@ namespace ArchiveImageLib
 
         public override long LengthImage(int pIndex)
         {
-            return (m_iLength / m_ListPage.Count);
+            return (m_ListPage.Count == 0 ? 0 : m_iLength / m_ListPage.Count);
         }
         
         #endregion

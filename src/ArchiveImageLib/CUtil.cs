@@ -36,7 +36,7 @@ namespace ArchiveImageLib
                 {
                     // Il y a une extension de fichier valide 
                     // elle est dans la chaine de formats images ?
-                    if (CUtil.FORMAT_IMAGE.Contains("*" + Path.GetExtension(pFile_E.ToUpper())))
+                    if ((CUtil.FORMAT_IMAGE + ";").Contains("*" + Path.GetExtension(pFile_E.ToUpper()) + ";"))
                     {
                         return (true);
                     }
@@ -61,7 +61,7 @@ namespace ArchiveImageLib
                 {
                     // Il y a une extension de fichier valide 
                     // elle est dans la chaine de formats archive ZIP ?
-                    if (CUtil.FORMAT_ARCHIVE_ZIP.Contains("*" + Path.GetExtension(pFile_E.ToUpper())))
+                    if ((CUtil.FORMAT_ARCHIVE_ZIP + ";").Contains("*" + Path.GetExtension(pFile_E.ToUpper()) + ";"))
                     {
                         return (true);
                     }
@@ -93,7 +93,7 @@ namespace ArchiveImageLib
             if ((pFile_E.LastIndexOf(".") > 0) && (Path.GetExtension(pFile_E) != ""))
             {
                 // Il y a une extension de fichier
-                if (CUtil.FORMAT_ARCHIVE_RAR.Contains("*" + Path.GetExtension(pFile_E.ToUpper())))
+                if ((CUtil.FORMAT_ARCHIVE_RAR + ";").Contains("*" + Path.GetExtension(pFile_E.ToUpper()) + ";"))
                 {
                     return (true);
                 }
@@ -114,7 +114,7 @@ namespace ArchiveImageLib
             if ((CPdfFile.VersionPdf) && (pFile_E.LastIndexOf(".") > 0) && (Path.GetExtension(pFile_E) != ""))
             {
                 // Il y a une extension de fichier et la dll PDF  est installée
-                if (CUtil.FORMAT_ARCHIVE_PDF.Contains("*" + Path.GetExtension(pFile_E.ToUpper())))
+                if ((CUtil.FORMAT_ARCHIVE_PDF + ";").Contains("*" + Path.GetExtension(pFile_E.ToUpper()) + ";"))
                 {
                     return (true);
                 }
@@ -272,6 +272,7 @@ namespace ArchiveImageLib
                 rtn = img;
 
                 var imageFormat = new ImageFormatConverter().ConvertToString(rtn.RawFormat);
+                img.Dispose();
 
 
 
@@ -289,6 +290,7 @@ namespace ArchiveImageLib
                         g.PageUnit = GraphicsUnit.Pixel;
                         g.DrawImageUnscaled(rtn, 0, 0, source2.Width, source2.Height);
                     }
+                    rtn.Dispose();
                     rtn = source2;
                 }
             }
@@ -335,6 +337,7 @@ namespace ArchiveImageLib
                         g.PageUnit = GraphicsUnit.Pixel;
                         g.DrawImageUnscaled(rtn, 0, 0, source2.Width, source2.Height);
                     }
+                    rtn.Dispose();
                     rtn = source2;
                 }
             }
@@ -362,6 +365,7 @@ namespace ArchiveImageLib
                 GreyPalette.Entries[y] = Color.FromArgb(255, y, y, y);
             }
             IndBmp.Palette = GreyPalette;
+            IndBmp.Dispose();
 
             for (Int32 y = 0; y < height; ++y)
             {

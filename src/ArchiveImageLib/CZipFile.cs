@@ -108,9 +108,11 @@ namespace ArchiveImageLib
         public CZipFile(String pFileName_E) : base()
         {
             // These handlers hook the AppDomain-wide event, so they run for any failed assembly
-            // load in the process, not only for this archive.
+            // load in the process, not only for this archive; each is removed first, so that it is
+            // hooked once whatever the number of archives.
+            AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(CurrentDomainOnAssemblyResolve);
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomainOnAssemblyResolve);
-            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
+            AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(CurrentDomain_AssemblyResolve);
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
             
             m_sFileName = pFileName_E;
@@ -136,12 +138,12 @@ namespace ArchiveImageLib
         }
 
         /// <summary>
-        /// Loads the byte array stored under the fixed resource name from the resources of this
-        /// type's namespace, whatever assembly was requested.
+        /// Loads the byte array stored under the requested assembly's name from the resources of
+        /// this type's namespace; null for a resources assembly or a name with no such resource.
         /// </summary>
-        Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
+        static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            string resourceName = "unrar";
+            string resourceName = new AssemblyName(args.Name).Name;
 
             resourceName = resourceName.Replace(".", "_");
 
@@ -149,10 +151,12 @@ namespace ArchiveImageLib
                 return null;
 
 
-            System.Resources.ResourceManager rm = new System.Resources.ResourceManager(this.GetType().Namespace + ".Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly());
+            System.Resources.ResourceManager rm = new System.Resources.ResourceManager(typeof(CZipFile).Namespace + ".Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly());
 
             //The resource name is specific by the used resource in your program
             byte[] bytes = (byte[])rm.GetObject(resourceName);
+            if (bytes == null)
+                return null;
 
             return System.Reflection.Assembly.Load(bytes);
         }
@@ -370,6 +374,7 @@ namespace ArchiveImageLib
                         indiceDos++;
                         if (m_ListFile.Count > 1)
                         {
+                            img.Dispose();
                             img = ExtractImage(1);
                             if (img != null &&
                                 ((img.Size.Width / img.Size.Height > 2) ||
@@ -592,7 +597,7 @@ namespace ArchiveImageLib
             {
                 // With no later file, the search moves to the first sibling folder that sorts
                 // after the current folder, one level only, and takes all its compatible files.
-                var dl = di.Parent.Parent.GetDirectories().Where<DirectoryInfo>(w => StringLogicalComparer.Compare(w.FullName, Path.GetDirectoryName(m_sFileName)) > 0).ToArray<DirectoryInfo>();
+                var dl = (di.Parent.Parent == null ? new DirectoryInfo[0] : di.Parent.Parent.GetDirectories()).Where<DirectoryInfo>(w => StringLogicalComparer.Compare(w.FullName, Path.GetDirectoryName(m_sFileName)) > 0).ToArray<DirectoryInfo>();
                 Array.Sort(dl, StringLogicalComparer.Default);
 
                 if (dl.Length > 0)

@@ -25,12 +25,14 @@ namespace ArchiveImageLib
 
                     FichierTemporaire = Path.Combine(Environment.GetEnvironmentVariable("TEMP"), libraryName);
                     File.WriteAllBytes(FichierTemporaire, dllAsByteArray);
-                    NativeMethods.LoadLibrary(FichierTemporaire);
+                    if (NativeMethods.LoadLibrary(FichierTemporaire) == IntPtr.Zero)
+                        FichierTemporaire = string.Empty;
                 }
             }
             catch (Exception)
             {
                 // La dll n'a pas pu etre chargée
+                FichierTemporaire = string.Empty;
             }
             return (FichierTemporaire);
         }
