@@ -97,6 +97,9 @@ namespace Tests
          Assert.Equal(new Size(1, 1), lApng[1].Size);
          Assert.Equal(Color.Blue.ToArgb(), lApng[1].GetPixel(0, 0).ToArgb());
          Assert.Throws<ArgumentException>(() => lApng[2]);
+         // The same reader loads a second file.
+         lApng.Load(WriteApng(false));
+         Assert.Equal(2, lApng.NumEmbeddedPNG);
       }
 
       [Fact]

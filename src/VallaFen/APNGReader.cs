@@ -481,10 +481,12 @@ namespace VallaFen {
         /// The file to load an APNG from.
         /// </param>
         public void Load(string filename) {
-            // Both lists are recreated on every call, so a second Load replaces the previous
-            // frames instead of appending to them.
+            // Both lists are recreated and the acTL and IHDR forgotten on every call, so a second
+            // Load replaces the previous frames instead of appending to them.
             chunks = new List<APNGChunk>();
             pngs = new List<PNG>();
+            headerChunk = null;
+            ihdrChunk = null;
             
             FileStream apngStream = File.OpenRead(filename);
             APNGHeader apngHeader = new APNGHeader();
@@ -507,85 +509,85 @@ namespace VallaFen {
 
             do {
                 // A fresh base chunk is read each pass and replaced below by a typed wrapper when
-                // its type is recognised. Unknown types are kept as plain APNGChunk. A read
-                // failure closes the stream before rethrowing.
+                // its type is recognised. Unknown types are kept as plain APNGChunk. A read or
+                // parse failure closes the stream before rethrowing.
                 apngChunk = new APNGChunk();
                 try {
                     apngChunk.Read(apngStream);
+
+                    switch (apngChunk.ChunkType) {
+                        case acTLChunk.NAME:
+                            // A second acTL aborts the load with ApplicationException.
+                            if (headerChunk != null) {
+                                throw new ApplicationException(String.Format("Only one chunk of type {0} is allowed", apngChunk.ChunkType));
+                            }
+                            // headerChunk and the list entry are the same acTLChunk instance.
+                            headerChunk = new acTLChunk(apngChunk);
+                            apngChunk = headerChunk;
+                            break;
+                        case MENDChunk.NAME:
+                            apngChunk = new MENDChunk(apngChunk);
+                            break;
+                        case TERMChunk.NAME:
+                            apngChunk = new TERMChunk(apngChunk);
+                            break;
+                        case BACKChunk.NAME:
+                            apngChunk = new BACKChunk(apngChunk);
+                            break;
+                        case BKGDChunk.NAME:
+                            apngChunk = new BKGDChunk(apngChunk);
+                            break;
+                        case fcTLChunk.NAME:
+                            apngChunk = new fcTLChunk(apngChunk);
+                            // Each fcTL starts a new frame tied to the most recent IHDR; if no IHDR
+                            // has been read yet, that frame's IHDR is null. Example: chunks IHDR,
+                            // acTL, fcTL, IDAT, fcTL, fdAT, IEND yield two frames, the first holding
+                            // the IDAT and the second the fdAT.
+                            png = new PNG();
+                            png.FCTL = (fcTLChunk)apngChunk;
+                            png.IHDR = this.ihdrChunk;
+                            png.Ancillary = ancillaryChunks;
+                            pngs.Add(png);
+                            break;
+                        case IHDRChunk.NAME:
+                            apngChunk = new IHDRChunk(apngChunk);
+                            ihdrChunk = (IHDRChunk)apngChunk;
+                            break;
+                        case IDATChunk.NAME:
+                            apngChunk = new IDATChunk(apngChunk);
+                            // A frame's data may span several chunks, kept in order.
+                            if (png != null) {
+                                png.IDAT.Add((IDATChunk)apngChunk);
+                            }
+                            break;
+                        case fdATChunk.NAME:
+                            // fdAT chunks are very similar to an IDAT chunk, only with a sequence number at the beginning
+                            apngChunk = new fdATChunk(apngChunk);
+                            if (png != null) {
+                                // Renaming the type lets the frame treat the fdAT payload as IDAT. The
+                                // renamed fdATChunk instance is also the one added to the flat list,
+                                // so its ChunkType reads IDAT there.
+                                apngChunk.ChunkType = IDATChunk.NAME;
+                                png.IDAT.Add(new IDATChunk(apngChunk));
+                            }
+                            break;
+                        case IENDChunk.NAME:
+                            apngChunk = new IENDChunk(apngChunk);
+                            // Every frame created so far shares this one IEND instance; no chunk is
+                            // read after it because the loop condition stops on IEND.
+                            for (int i = 0; i < pngs.Count; i++) {
+                                pngs[i].IEND = (IENDChunk)apngChunk;
+                            }
+                            break;
+                        default:
+                            if (ihdrChunk != null && !chunks.Exists(c => c.ChunkType == IDATChunk.NAME)) {
+                                ancillaryChunks.Add(apngChunk);
+                            }
+                            break;
+                    }
                 } catch (Exception) {
                     apngStream.Close();
                     throw;
-                }
-
-                switch (apngChunk.ChunkType) {
-                    case acTLChunk.NAME:
-                        // A second acTL aborts the load with ApplicationException.
-                        if (headerChunk != null) {
-                            throw new ApplicationException(String.Format("Only one chunk of type {0} is allowed", apngChunk.ChunkType));
-                        }
-                        // headerChunk and the list entry are the same acTLChunk instance.
-                        headerChunk = new acTLChunk(apngChunk);
-                        apngChunk = headerChunk;
-                        break;
-                    case MENDChunk.NAME:
-                        apngChunk = new MENDChunk(apngChunk);
-                        break;
-                    case TERMChunk.NAME:
-                        apngChunk = new TERMChunk(apngChunk);
-                        break;
-                    case BACKChunk.NAME:
-                        apngChunk = new BACKChunk(apngChunk);
-                        break;
-                    case BKGDChunk.NAME:
-                        apngChunk = new BKGDChunk(apngChunk);
-                        break;
-                    case fcTLChunk.NAME:
-                        apngChunk = new fcTLChunk(apngChunk);
-                        // Each fcTL starts a new frame tied to the most recent IHDR; if no IHDR
-                        // has been read yet, that frame's IHDR is null. Example: chunks IHDR,
-                        // acTL, fcTL, IDAT, fcTL, fdAT, IEND yield two frames, the first holding
-                        // the IDAT and the second the fdAT.
-                        png = new PNG();
-                        png.FCTL = (fcTLChunk)apngChunk;
-                        png.IHDR = this.ihdrChunk;
-                        png.Ancillary = ancillaryChunks;
-                        pngs.Add(png);
-                        break;
-                    case IHDRChunk.NAME:
-                        apngChunk = new IHDRChunk(apngChunk);
-                        ihdrChunk = (IHDRChunk)apngChunk;
-                        break;
-                    case IDATChunk.NAME:
-                        apngChunk = new IDATChunk(apngChunk);
-                        // A frame's data may span several chunks, kept in order.
-                        if (png != null) {
-                            png.IDAT.Add((IDATChunk)apngChunk);
-                        }
-                        break;
-                    case fdATChunk.NAME:
-                        // fdAT chunks are very similar to an IDAT chunk, only with a sequence number at the beginning
-                        apngChunk = new fdATChunk(apngChunk);
-                        if (png != null) {
-                            // Renaming the type lets the frame treat the fdAT payload as IDAT. The
-                            // renamed fdATChunk instance is also the one added to the flat list,
-                            // so its ChunkType reads IDAT there.
-                            apngChunk.ChunkType = IDATChunk.NAME;
-                            png.IDAT.Add(new IDATChunk(apngChunk));
-                        }
-                        break;
-                    case IENDChunk.NAME:
-                        apngChunk = new IENDChunk(apngChunk);
-                        // Every frame created so far shares this one IEND instance; no chunk is
-                        // read after it because the loop condition stops on IEND.
-                        for (int i = 0; i < pngs.Count; i++) {
-                            pngs[i].IEND = (IENDChunk)apngChunk;
-                        }
-                        break;
-                    default:
-                        if (ihdrChunk != null && !chunks.Exists(c => c.ChunkType == IDATChunk.NAME)) {
-                            ancillaryChunks.Add(apngChunk);
-                        }
-                        break;
                 }
                 // Every chunk, recognised or not, is appended in file order before the loop test.
                 chunks.Add(apngChunk);
