@@ -76,7 +76,6 @@ namespace LireBD
                     m_bFreeImage = bool.Parse(CUtil.IniReadValue(m_sIniFile, "Options", "Freeimage", m_bFreeImage.ToString()));
                     m_bSave = true;
                 }
-                m_bSave = false;
             }
             catch (Exception pE)
             { }

@@ -167,6 +167,9 @@ namespace LireBD
 
             imgAttrib2.SetColorMatrix(matrix2);
             g.DrawImage(picSrc2, bounds, 0, 0, picSrc2.Width, picSrc2.Height, GraphicsUnit.Pixel, imgAttrib2);
+            g.Dispose();
+            imgAttrib1.Dispose();
+            imgAttrib2.Dispose();
 
             return bmpOverlay;
         }
@@ -188,6 +191,9 @@ namespace LireBD
             Rectangle bounds = Rectangle.Round(bmpOverlay.GetBounds(ref units));
             graphics1.DrawImage(picSrc1, bounds, 0, 0, picSrc1.Width, picSrc1.Height, GraphicsUnit.Pixel);
             graphics1.DrawImage(picSrc2, bounds, 0, 0, picSrc2.Width, picSrc2.Height, GraphicsUnit.Pixel, attributes2);
+            graphics1.Dispose();
+            attributes1.Dispose();
+            attributes2.Dispose();
 
             return bmpOverlay;
         }
@@ -209,6 +215,9 @@ namespace LireBD
             Rectangle bounds = Rectangle.Round(bmpOverlay.GetBounds(ref units));
             graphics1.DrawImage(picSrc1, bounds, 0, 0, picSrc1.Width, picSrc1.Height, GraphicsUnit.Pixel, attributes1);
             graphics1.DrawImage(picSrc2, bounds, 0, 0, picSrc2.Width, picSrc2.Height, GraphicsUnit.Pixel, attributes2);
+            graphics1.Dispose();
+            attributes1.Dispose();
+            attributes2.Dispose();
 
             return bmpOverlay;
         }
@@ -253,7 +262,9 @@ namespace LireBD
                     g.DrawImageUnscaled(bmp, Point.Empty);
             }
 
-            return resizeImage(newBmp, 1.0 / pFactor);
+            Image rtn = resizeImage(newBmp, 1.0 / pFactor);
+            newBmp.Dispose();
+            return rtn;
         }
         #endregion Bitmap
 
@@ -265,13 +276,14 @@ namespace LireBD
         {
             try
             {
-                Bitmap b = new Bitmap(1, 1);
-                Graphics g = Graphics.FromImage((Image)b);
-                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
-                g.DrawImage(imgToResize, 0, 0, 1, 1);
-                g.Dispose();
+                using (Bitmap b = new Bitmap(1, 1))
+                using (Graphics g = Graphics.FromImage((Image)b))
+                {
+                    g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
+                    g.DrawImage(imgToResize, 0, 0, 1, 1);
 
-                return b.GetPixel(0, 0);
+                    return b.GetPixel(0, 0);
+                }
             }
             catch (Exception pE)
             {
@@ -290,7 +302,9 @@ namespace LireBD
                     graph.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
                     graph.DrawImage(bit, new Rectangle(0, 0, 1, 1));
                 }
+                bit.Dispose();
                 Color col = bm.GetPixel(0, 0);
+                bm.Dispose();
                 return Color.FromArgb((int)col.R, (int)col.G, (int)col.B);
             }
             catch

@@ -45,7 +45,7 @@ namespace LireBD
             // Version & assembly resolve
             Text = Application.ProductName + " - " + Application.ProductVersion;
 
-            AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
+            AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
             AppDomain.CurrentDomain.AssemblyResolve +=CurrentDomainOnAssemblyResolve;
 
@@ -151,15 +151,16 @@ namespace LireBD
             return null;
         }
 
-        private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
+        private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            string resourceName = "unrar";
+            string resourceName = new AssemblyName(args.Name).Name;
 
             resourceName = resourceName.Replace(".", "_");
             if (resourceName.EndsWith("_resources")) return null;
-            ResourceManager rm = new ResourceManager(GetType().Namespace + ".Properties.Resources", Assembly.GetExecutingAssembly());
+            ResourceManager rm = new ResourceManager(typeof(frmLireBD).Namespace + ".Properties.Resources", Assembly.GetExecutingAssembly());
 
             byte[] bytes = ((byte[])rm.GetObject(resourceName));
+            if (bytes == null) return null;
 
             return Assembly.Load(bytes);
         }
@@ -587,19 +588,25 @@ namespace LireBD
             for (int lAlpha = 240; lAlpha >= 40; lAlpha -= 40)
             {
                 Bitmap bmp1 = (Bitmap)bmp.Clone();
+                Image lPrevious = ImageBD.Image;
 
                 using (Graphics gfx = Graphics.FromImage(bmp1))
                 {
                     Pen crayon = new Pen(Color.FromArgb(lAlpha, pnlImage.BackColor), fTailleCrayon);
                     gfx.DrawLine(crayon, -1, -1, bmp1.Width, bmp1.Height);
+                    crayon.Dispose();
                     gfx.Save();
                     ImageBD.Image = bmp1;
                     Refresh();
                 }
+                if (lPrevious != pImage) lPrevious.Dispose();
 
                 System.Threading.Thread.Sleep(20);
             }
+            Image lLast = ImageBD.Image;
             ImageBD.Image = pImage;
+            lLast.Dispose();
+            bmp.Dispose();
         }
 
         private void FadeOutImage(Image pImage)
@@ -610,18 +617,22 @@ namespace LireBD
             for (int lAlpha = 40; lAlpha <= 240; lAlpha += 40)
             {
                 Bitmap bmp1 = (Bitmap)bmp.Clone();
+                Image lPrevious = ImageBD.Image;
 
                 using (Graphics gfx = Graphics.FromImage(bmp1))
                 {
                     Pen crayon = new Pen(Color.FromArgb(lAlpha, pnlImage.BackColor), fTailleCrayon);
                     gfx.DrawLine(crayon, -1, -1, bmp1.Width, bmp1.Height);
+                    crayon.Dispose();
                     gfx.Save();
                     ImageBD.Image = bmp1;
                     Refresh();
                 }
+                if (lPrevious != pImage) lPrevious.Dispose();
 
                 System.Threading.Thread.Sleep(20);
             }
+            bmp.Dispose();
         }
 
         private void AfficherGoto()
@@ -718,6 +729,7 @@ namespace LireBD
             }
             catch (Exception ex)
             {
+                InputOn();
                 MessageBox.Show("Problème d'affichage de l'image : " + "\n"
                                  + pImageFile_E + "\n"
                                  + "[" + ex.Message + "]"
@@ -2306,7 +2318,7 @@ namespace LireBD
                 int lToInt;
                 int.TryParse(gotoCmbToolStripMenuItem.Text, out lToInt);
 
-                if (m_oListImage.Index <= m_oListImage.Count)
+                if (lToInt >= 1 && lToInt <= m_oListImage.Count)
                 {
                     m_oListImage.Index = lToInt - 1;
                     afficherImage(m_oListImage.ImageCourante());
@@ -2331,7 +2343,7 @@ namespace LireBD
                     int lToInt;
                     int.TryParse(gotoCmbToolStripMenuItem.Text, out lToInt);
 
-                    if (lToInt <= m_oListImage.Count) {
+                    if (lToInt >= 1 && lToInt <= m_oListImage.Count) {
                         m_oListImage.Index = lToInt - 1;
                         afficherImage(m_oListImage.ImageCourante()); }
 
@@ -2391,6 +2403,7 @@ namespace LireBD
         {
             SolidBrush brushRed = new SolidBrush(Color.FromArgb((int)(50), 250, 0, 0));
             e.Graphics.FillRectangle(brushRed, e.ClipRectangle.X + 20, e.ClipRectangle.Y - 20, e.ClipRectangle.Width, e.ClipRectangle.Height);
+            brushRed.Dispose();
         }
     }
 }
