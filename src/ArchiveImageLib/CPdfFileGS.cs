@@ -128,14 +128,15 @@ namespace ArchiveImageLib
             try
             {
                 m_iLength = new FileInfo(m_sFileName).Length;
+                int iCount = m_oPdf.PageCount;
 
                 string dec;
 
-                if (m_oPdf.PageCount > 999)
+                if (iCount > 999)
                 {
                     dec = "0000";
                 }
-                else if (m_oPdf.PageCount > 99)
+                else if (iCount > 99)
                 {
                     dec = "000";
                 }
@@ -144,7 +145,7 @@ namespace ArchiveImageLib
                     dec = "00";
                 }
 
-                for(int i = 1; i <= m_oPdf.PageCount; i++)
+                for(int i = 1; i <= iCount; i++)
                 {
                     m_ListPage.Add(i.ToString(dec));
                 }
