@@ -119,7 +119,7 @@ namespace ArchiveImageLib
         {
             try
             {
-                return System.Drawing.Image.FromFile(m_sRepertoire + "\\" + m_ListFile[m_iCurrentImage].ToString());
+                return System.Drawing.Image.FromFile(m_sRepertoire + "\\" + m_ListFile[m_iCurrentImage]);
             }
             catch (Exception)
             {
@@ -188,7 +188,7 @@ namespace ArchiveImageLib
             // moves to page 1, as does a first name with banner or credit.
             if ((pos == 0) && (posCover == 0) && (m_ListFile.Count > 1))
             {
-                Bitmap bmp = new Bitmap(m_sRepertoire + "\\" + m_ListFile[0].ToString());
+                Bitmap bmp = new Bitmap(m_sRepertoire + "\\" + m_ListFile[0]);
                 Size size = bmp.Size;
                 if ((size.Width / bmp.Size.Height > 2) || m_ListFile[0].ToLower().Contains("banner") || m_ListFile[0].ToLower().Contains("credit") || m_ListFile[0].ToLower().Contains("crédit"))
                     posCover = 1;
@@ -249,7 +249,7 @@ namespace ArchiveImageLib
         public override Image Image(int pIndice_E)
         {
             // Unlike ImageCourante, this lets a missing file or a bad index throw to the caller.
-            return System.Drawing.Image.FromFile(m_sRepertoire + "\\" + m_ListFile[pIndice_E].ToString());
+            return System.Drawing.Image.FromFile(m_sRepertoire + "\\" + m_ListFile[pIndice_E]);
         }
 
         public override long LengthImage(int pIndex)

@@ -447,7 +447,7 @@ namespace ArchiveImageLib
                 // throws and the catch below shows the error and returns null.
                 if (pInd_E < m_ListFile.Count)
                 {
-                    string entrytitle = m_ListFile[ pInd_E].ToString();
+                    string entrytitle = m_ListFile[pInd_E];
                     // Entries are matched by name on each call, so every page read walks the entry
                     // list from the start.
                     foreach (ZipEntry entry in m_ZipFile)

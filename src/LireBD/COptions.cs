@@ -124,7 +124,7 @@ namespace LireBD
             {
                 m_bSave = true;
                 CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseAuto", m_bLastImage.ToString());
-                CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseAutoImage", m_sLastImage.ToString());
+                CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseAutoImage", m_sLastImage);
                 CUtil.IniWriteValue(m_sIniFile, "Options", "RepriseListe", m_sReprise.Replace (Environment.NewLine, "|"));
             }
         }
@@ -193,7 +193,7 @@ namespace LireBD
         {
             get
             {
-                return (LireBD.CUtil.teCentrage)m_iCentrage;
+                return (CUtil.teCentrage)m_iCentrage;
             }
             set
             {

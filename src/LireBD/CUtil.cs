@@ -103,7 +103,7 @@ namespace LireBD
             g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
             g.Dispose();
 
-            return (Image)b;
+            return b;
         }
 
         // *****************************************************************************
@@ -114,8 +114,8 @@ namespace LireBD
             int sourceWidth = imgToResize.Width;
             int sourceHeight = imgToResize.Height;
 
-            int destWidth = (int)Math.Round((double)imgToResize.Width * pFactor);
-            int destHeight = (int)Math.Round((double)imgToResize.Height * pFactor);
+            int destWidth = (int)Math.Round(imgToResize.Width * pFactor);
+            int destHeight = (int)Math.Round(imgToResize.Height * pFactor);
 
             Bitmap b = new Bitmap(destWidth, destHeight);
             Graphics g = Graphics.FromImage(b);
@@ -136,7 +136,7 @@ namespace LireBD
             ImageAttributes imgAttrib2 = new ImageAttributes();
 
             // Create the final bitmap that we will be drawing into.
-            Bitmap bmpOverlay = new Bitmap((int)((((float)picSrc1.Width * pAlpha) + ((float)picSrc2.Width * (1f - pAlpha))) / pFactor), (int)((((float)picSrc1.Height * pAlpha) + ((float)picSrc2.Height * (1f - pAlpha))) / pFactor));
+            Bitmap bmpOverlay = new Bitmap((int)(((picSrc1.Width * pAlpha) + (picSrc2.Width * (1f - pAlpha))) / pFactor), (int)(((picSrc1.Height * pAlpha) + (picSrc2.Height * (1f - pAlpha))) / pFactor));
             Graphics g = Graphics.FromImage(bmpOverlay);
 
             // Draw the first image
@@ -185,7 +185,7 @@ namespace LireBD
             ImageAttributes attributes2 = new ImageAttributes();
             attributes2.SetColorMatrix(matrix2, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
-            Bitmap bmpOverlay = new Bitmap((int)((((float)picSrc1.Width * pAlpha) + ((float)picSrc2.Width * (1f - pAlpha))) / pFactor), (int)((((float)picSrc1.Height * pAlpha) + ((float)picSrc2.Height * (1f - pAlpha))) / pFactor));
+            Bitmap bmpOverlay = new Bitmap((int)(((picSrc1.Width * pAlpha) + (picSrc2.Width * (1f - pAlpha))) / pFactor), (int)(((picSrc1.Height * pAlpha) + (picSrc2.Height * (1f - pAlpha))) / pFactor));
             Graphics graphics1 = Graphics.FromImage(bmpOverlay);
             GraphicsUnit units = GraphicsUnit.Pixel;
             Rectangle bounds = Rectangle.Round(bmpOverlay.GetBounds(ref units));
@@ -209,7 +209,7 @@ namespace LireBD
             ImageAttributes attributes2 = new ImageAttributes();
             attributes2.SetColorMatrix(matrix2, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
-            Bitmap bmpOverlay = new Bitmap((int)((((float)picSrc1.Width * pAlpha) + ((float)picSrc2.Width * (1f - pAlpha))) / pFactor), (int)((((float)picSrc1.Height * pAlpha) + ((float)picSrc2.Height * (1f - pAlpha))) / pFactor));
+            Bitmap bmpOverlay = new Bitmap((int)(((picSrc1.Width * pAlpha) + (picSrc2.Width * (1f - pAlpha))) / pFactor), (int)(((picSrc1.Height * pAlpha) + (picSrc2.Height * (1f - pAlpha))) / pFactor));
             Graphics graphics1 = Graphics.FromImage(bmpOverlay);
             GraphicsUnit units = GraphicsUnit.Pixel;
             Rectangle bounds = Rectangle.Round(bmpOverlay.GetBounds(ref units));
@@ -250,7 +250,7 @@ namespace LireBD
 
         internal static Image FadeBitmapPaint(Image oldImage, Image newImage, float _fadeOpacity, double pFactor = 1.0)
         {
-            Bitmap newBmp = new Bitmap((int)(((float)oldImage.Width * _fadeOpacity) + ((float)newImage.Width * (1f - _fadeOpacity))), (int)(((float)oldImage.Height * _fadeOpacity) + ((float)newImage.Height * (1f - _fadeOpacity))));
+            Bitmap newBmp = new Bitmap((int)((oldImage.Width * _fadeOpacity) + (newImage.Width * (1f - _fadeOpacity))), (int)((oldImage.Height * _fadeOpacity) + (newImage.Height * (1f - _fadeOpacity))));
 
             using (var g = Graphics.FromImage(newBmp))
             {
@@ -277,7 +277,7 @@ namespace LireBD
             try
             {
                 using (Bitmap b = new Bitmap(1, 1))
-                using (Graphics g = Graphics.FromImage((Image)b))
+                using (Graphics g = Graphics.FromImage(b))
                 {
                     g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
                     g.DrawImage(imgToResize, 0, 0, 1, 1);
@@ -305,7 +305,7 @@ namespace LireBD
                 bit.Dispose();
                 Color col = bm.GetPixel(0, 0);
                 bm.Dispose();
-                return Color.FromArgb((int)col.R, (int)col.G, (int)col.B);
+                return Color.FromArgb(col.R, col.G, col.B);
             }
             catch
             {

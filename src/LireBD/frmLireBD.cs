@@ -525,7 +525,7 @@ namespace LireBD
 
             for (int lAlpha = 240; lAlpha >= 50; lAlpha -= 50)
             {
-                ImageBD.Image = CUtil.FadeImages_3(pImage1, pImage2, (float)lAlpha / 255f, pFactor);
+                ImageBD.Image = CUtil.FadeImages_3(pImage1, pImage2, lAlpha / 255f, pFactor);
                 TailleImage();
                 Refresh();
                 System.Threading.Thread.Sleep(30);
@@ -681,7 +681,7 @@ namespace LireBD
             g.Dispose();
 
 
-            return (Image)bitmap;
+            return bitmap;
         }
         /// <summary>
         ///     Display an image to the format
@@ -816,7 +816,7 @@ namespace LireBD
                             new float[] {0,1,0,0,0}, 
                             new float[] {0,0,1,0,0}, 
                             new float[] {0,0,0,0,0},
-                            new float[] {0,0,0,(float)m_Alpha,1} });
+                            new float[] {0,0,0,m_Alpha,1} });
             imageAttributes.SetColorMatrix(blendMatrix);
 
             dstGraphics.DrawImage(src1, destRect,                   // Destination rectangle
@@ -831,7 +831,7 @@ namespace LireBD
                             new float[] {0,1,0,0,0}, 
                             new float[] {0,0,1,0,0}, 
                             new float[] {0,0,0,0,0},
-                            new float[] {0,0,0,(float)(1-m_Alpha),1} });
+                            new float[] {0,0,0,1-m_Alpha,1} });
             imageAttributes.SetColorMatrix(blendMatrix1);
 
             dstGraphics.DrawImage(src2, destRect,                   // Destination rectangle
@@ -876,7 +876,7 @@ namespace LireBD
                             new float[] {0,1,0,0,0}, 
                             new float[] {0,0,1,0,0}, 
                             new float[] {0,0,0,0,0},
-                            new float[] {0,0,0,(float)pAlpha,1} });
+                            new float[] {0,0,0,pAlpha,1} });
             imageAttributes.SetColorMatrix(blendMatrix);
 
             dstGraphics.DrawImage(src1, destRect,                   // Destination rectangle
@@ -891,7 +891,7 @@ namespace LireBD
                             new float[] {0,1,0,0,0}, 
                             new float[] {0,0,1,0,0}, 
                             new float[] {0,0,0,0,0},
-                            new float[] {0,0,0,(float)(1-pAlpha),1} });
+                            new float[] {0,0,0,1-pAlpha,1} });
             imageAttributes.SetColorMatrix(blendMatrix1);
 
             dstGraphics.DrawImage(src2, destRect,                   // Destination rectangle
@@ -992,10 +992,10 @@ namespace LireBD
                 return;
             }
 
-            int lNouveauTop = (ImageBD.Top) - (int)(pnlImage.Height * m_oOptions.PasVal / 100);
+            int lNouveauTop = (ImageBD.Top) - (pnlImage.Height * m_oOptions.PasVal / 100);
             if (pDemi_I)
             {
-                lNouveauTop = (ImageBD.Top) - (int)(pnlImage.Height * m_oOptions.PasVal / 100) / 2;
+                lNouveauTop = (ImageBD.Top) - (pnlImage.Height * m_oOptions.PasVal / 100) / 2;
             }
 
             if (lNouveauTop - pnlImage.Height*1.1 < -ImageBD.Height)
@@ -1075,7 +1075,7 @@ namespace LireBD
                     }
                     else
                     {
-                        lPasPixel = (int)pnlImage.Height / m_oOptions.VitesseVal;
+                        lPasPixel = pnlImage.Height / m_oOptions.VitesseVal;
                     }
 
                     if (lPasPixel > 0)
@@ -1126,7 +1126,7 @@ namespace LireBD
                     bDisableInput = true;
 
                     int lPasPixel;
-                    lPasPixel = (int)pnlImage.Width / m_oOptions.VitesseVal;
+                    lPasPixel = pnlImage.Width / m_oOptions.VitesseVal;
 
                     if (lPasPixel > 0)
                     {
@@ -2401,7 +2401,7 @@ namespace LireBD
 
         private void frmLireBD_Paint(object sender, PaintEventArgs e)
         {
-            SolidBrush brushRed = new SolidBrush(Color.FromArgb((int)(50), 250, 0, 0));
+            SolidBrush brushRed = new SolidBrush(Color.FromArgb(50, 250, 0, 0));
             e.Graphics.FillRectangle(brushRed, e.ClipRectangle.X + 20, e.ClipRectangle.Y - 20, e.ClipRectangle.Width, e.ClipRectangle.Height);
             brushRed.Dispose();
         }

@@ -81,11 +81,11 @@ namespace VallaFen {
         /// </param>
         /// <returns>The integer value</returns>
         public static uint ParseUint(byte[] buffer, int uintLengthInBytes, ref int offset) {
-            uint retVal = (uint)0;
+            uint retVal = 0;
             // Four bytes is the most a uint holds. A count of zero passes both checks, skips the
             // loop, returns 0 and leaves offset unchanged.
             if (uintLengthInBytes > 4) {
-                throw new ArgumentException(String.Format("Function can only be used to parse up to {0} bytes from the buffer", (uint)4));
+                throw new ArgumentException(String.Format("Function can only be used to parse up to {0} bytes from the buffer", 4));
             }
             if (buffer.Length - offset < uintLengthInBytes) {
                 throw new ArgumentException(String.Format("buffer is not long enough to extract {0} bytes at offset {1}", uintLengthInBytes, offset));
@@ -94,7 +94,7 @@ namespace VallaFen {
             // each one 8 more bits left. Example: bytes 00 00 01 2C at offset 0 with length 4 give
             // 0x2C plus 0x01 shifted by 8, which is 300, and offset becomes 4.
             for (int i = (offset + uintLengthInBytes - 1), shift = 0; i >= offset; --i, ++shift) {
-                retVal |= (uint)((int)buffer[i] << (8 * shift));
+                retVal |= (uint)(buffer[i] << (8 * shift));
             }
             // Advancing offset lets consecutive calls decode adjacent fields, which is how every
             // ParseData method below walks its payload.
