@@ -218,7 +218,7 @@ namespace ArchiveImageLib
                 m_iCurrentImage = 0;
                 return (ImageCourante());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return (null);
             }
@@ -236,7 +236,7 @@ namespace ArchiveImageLib
             {
                 return (ExtractImage(m_iCurrentImage));
             }
-            catch(Exception ex)
+            catch (Exception)
             {
                 return (null);
             }
@@ -263,10 +263,7 @@ namespace ArchiveImageLib
                 NativeMethodsPdf.BoundPage(m_oDoc, page, ref bnds);
                 int rotate = -1; // rotate is degrees,  > 360 or < 0 means no rotation
 
-                Image rtn = RenderPage(m_oCtx, m_oDoc, page, bnds, m_sDPI, rotate);
-
-
-                return(rtn);
+                return RenderPage(m_oCtx, m_oDoc, page, bnds, m_sDPI, rotate);
             }
             catch (Exception ex)
             {
@@ -295,8 +292,7 @@ namespace ArchiveImageLib
                     {
                         string resource = @"ArchiveImageLib.Resources.libmupdf.dll";
                         string libraryName = "libmupdf.dll";
-                        string tempFileName = "";
-                        tempFileName = CommonUtils.LoadUnmanagedLibraryFromResource(System.Reflection.Assembly.GetExecutingAssembly(), resource, libraryName);
+                        string tempFileName = CommonUtils.LoadUnmanagedLibraryFromResource(System.Reflection.Assembly.GetExecutingAssembly(), resource, libraryName);
                         return (tempFileName != string.Empty);
                     }
                     catch (Exception)

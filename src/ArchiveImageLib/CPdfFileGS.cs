@@ -89,7 +89,7 @@ namespace ArchiveImageLib
                 m_ListPage.Clear();
                 if (m_bTempFile)
                     if (m_sFileName.Contains("Temp")) File.Delete(m_sFileName);
-                if (m_oPdf != null) m_oPdf = null;
+                m_oPdf = null;
             } catch { }
         }
 
@@ -103,7 +103,7 @@ namespace ArchiveImageLib
 
                 if (m_bTempFile)
                     if (m_sFileName.Contains("Temp")) File.Delete(m_sFileName);
-                if (m_oPdf != null)  m_oPdf = null;
+                m_oPdf = null;
 
             }
             catch { }
@@ -233,7 +233,7 @@ namespace ArchiveImageLib
                 m_iCurrentImage = 0;
                 return (ImageCourante());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return (null);
             }
@@ -251,7 +251,7 @@ namespace ArchiveImageLib
             {
                 return (ExtractImage(m_iCurrentImage));
             }
-            catch(Exception ex)
+            catch (Exception)
             {
                 return (null);
             }
@@ -270,20 +270,13 @@ namespace ArchiveImageLib
         //******************************************************
         public System.Drawing.Bitmap ExtractImage(int pInd_E)
         {
-            System.Drawing.Bitmap rtn;
-
             try
             {
-                rtn = m_oPdf.GetImage(pInd_E+1);
-                
-                return (rtn);
+                return m_oPdf.GetImage(pInd_E+1);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, ex.Source, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            finally
-            {
             }
             return (null);
         }
@@ -305,8 +298,7 @@ namespace ArchiveImageLib
                     {
                         string resource = @"ArchiveImageLib.Resources.gsdll32.dll";
                         string libraryName = "gsdll32.dll";
-                        string tempFileName = "";
-                        tempFileName = CommonUtils.LoadUnmanagedLibraryFromResource(System.Reflection.Assembly.GetExecutingAssembly(), resource, libraryName);
+                        string tempFileName = CommonUtils.LoadUnmanagedLibraryFromResource(System.Reflection.Assembly.GetExecutingAssembly(), resource, libraryName);
                         return (tempFileName != string.Empty);
                     }
                     catch (Exception)

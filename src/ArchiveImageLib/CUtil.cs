@@ -269,16 +269,9 @@ namespace ArchiveImageLib
 
 
                 Bitmap img = new Bitmap(stream);
-                rtn = img;
-
-                var imageFormat = new ImageFormatConverter().ConvertToString(rtn.RawFormat);
                 img.Dispose();
 
-
-
-
-                Image iin = Image.FromStream(pBuffer);
-                rtn = iin;
+                rtn = Image.FromStream(pBuffer);
                 // Permet de faire des conversions d'images dans des formats acceptés(affichés sans need d'un traitement special en amont)
                 if (rtn.PixelFormat == PixelFormat.Format8bppIndexed)
                 {

@@ -76,7 +76,7 @@ namespace FileDlgImgExLib
                 if (cLabel == null) cLabel= pLabel_I.ToString();
                 return cLabel;
             }
-            catch (Exception pE)
+            catch (Exception)
             {
                 return "???";
             }

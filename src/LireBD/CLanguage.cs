@@ -104,8 +104,7 @@ namespace LireBD
             // InstalledUICulture is the language of the Windows installation, not the user's
             // current UI setting. Example: an installed culture fr-CA gives fr, uppercased to FR,
             // which selects the French labels; de gives DE and falls to English.
-            CultureInfo nInfo_E = System.Globalization.CultureInfo.InstalledUICulture;
-            m_sLng = nInfo_E.TwoLetterISOLanguageName.ToUpper();
+            m_sLng = CultureInfo.InstalledUICulture.TwoLetterISOLanguageName.ToUpper();
          }
 
          // The comparison is exact and case-sensitive, which is why the code is uppercased above.

@@ -77,7 +77,7 @@ namespace LireBD
                     m_bSave = true;
                 }
             }
-            catch (Exception pE)
+            catch (Exception)
             { }
         }
 

@@ -91,9 +91,6 @@ namespace LireBD
         // *****************************************************************************
         internal static Image resizeImage(Image imgToResize, Size size)
         {
-            int sourceWidth = imgToResize.Width;
-            int sourceHeight = imgToResize.Height;
-
             int destWidth = size.Width;
             int destHeight = size.Height;
 
@@ -111,9 +108,6 @@ namespace LireBD
         // *****************************************************************************
         internal static Image resizeImage(Image imgToResize, double pFactor)
         {
-            int sourceWidth = imgToResize.Width;
-            int sourceHeight = imgToResize.Height;
-
             int destWidth = (int)Math.Round(imgToResize.Width * pFactor);
             int destHeight = (int)Math.Round(imgToResize.Height * pFactor);
 
@@ -285,7 +279,7 @@ namespace LireBD
                     return b.GetPixel(0, 0);
                 }
             }
-            catch (Exception pE)
+            catch (Exception)
             {
                 return System.Drawing.Color.Gray;
             }

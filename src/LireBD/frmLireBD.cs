@@ -2106,7 +2106,6 @@ namespace LireBD
 
                             if (lImg.Count > 0)
                             {
-                                m_oListImage = null;
                                 m_oListImage = lImg;
                             }
                         }
@@ -2116,7 +2115,6 @@ namespace LireBD
                             lImg.setHDQuality = m_oOptions.m_bDpiPlus;
                             if (lImg.Count > 0)
                             {
-                                m_oListImage = null;
                                 m_oListImage = lImg;
                             }
                         }
@@ -2125,12 +2123,9 @@ namespace LireBD
                             CListFile lImg = new CZipFile(pFile_E);
                             if (lImg.Count > 0)
                             {
-                                m_oListImage = null;
                                 m_oListImage = lImg;
                             }
                         }
-
-                        lDirInfo = null;
 
                         if (m_oListImage != null)
                         {
@@ -2141,9 +2136,7 @@ namespace LireBD
                                 {
                                     m_oListImage.Index = pIndex_E;
                                 }
-                                Image img = m_oListImage.ImageCourante();
-
-                                afficherImage(img);
+                                afficherImage(m_oListImage.ImageCourante());
                             }
                             gotoCmbToolStripMenuItem.Items.Clear();
                             for (int i = 0; i < m_oListImage.Count; i++)
@@ -2290,9 +2283,7 @@ namespace LireBD
             {
                 lFormBookmark.TopMost = true;
             }
-            DialogResult lDialogRes = lFormBookmark.ShowDialog();
-
-            if (lDialogRes == DialogResult.OK)
+            if (lFormBookmark.ShowDialog() == DialogResult.OK)
             {
                 chargerFichier(lFormBookmark.GetFileName, lFormBookmark.GetFileIndex, true);
             }
@@ -2366,7 +2357,7 @@ namespace LireBD
         {
             if (m_oOptions.m_bLastImage)
             {
-                if ((m_oListImage != null) && (m_oListImage != null))
+                if (m_oListImage != null)
                 {
                     if (ArchiveImageLib.CUtil.FileIsArchive(m_oListImage.FullName))
                     {

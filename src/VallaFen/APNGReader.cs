@@ -42,11 +42,7 @@ namespace VallaFen {
                 throw new EndOfStreamException(String.Format("Stream does not contain {0} more bytes", count));
             }
             byte[] data = new byte[count];
-            try {
-                stream.Read(data, 0, (int)count);
-            } catch (IOException) {
-                throw;
-            }
+            stream.Read(data, 0, (int)count);
             return data;
         }
 
@@ -131,11 +127,7 @@ namespace VallaFen {
                 throw new ArgumentException("Stream is not readable");
             }
 
-            try {
-                signature = Utils.ReadStream(stream, 8);
-            } catch (Exception) {
-                throw;
-            }
+            signature = Utils.ReadStream(stream, 8);
 
             // ReadStream returns an array of the requested size, so the length branch only guards
             // the comparison loop.
@@ -447,8 +439,7 @@ namespace VallaFen {
         /// </summary>
         public Bitmap this[int Index] {
             get {
-                Bitmap bmp = ToBitmap(Index);
-                return bmp;
+                return ToBitmap(Index);
             }
         }
 
