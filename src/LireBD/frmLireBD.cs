@@ -1672,7 +1672,7 @@ namespace LireBD
                             case Keys.NumPad5:
                                 if (e.Control)
                                 {
-                                    int Pos = (int)e.KeyCode - 97;
+                                    int Pos = e.KeyCode - Keys.NumPad1;
                                     if (Pos < Enum.GetValues(typeof(CUtil.teZoom)).Length)
                                     {
                                         m_oOptions.m_eZoomType = (CUtil.teZoom)Pos;
@@ -1688,9 +1688,9 @@ namespace LireBD
                             case Keys.D5:
                                 if (e.Control)
                                 {
-                                    if (((int)e.KeyCode - 49) < Enum.GetValues(typeof(CUtil.teZoom)).Length)
+                                    if ((e.KeyCode - Keys.D1) < Enum.GetValues(typeof(CUtil.teZoom)).Length)
                                     {
-                                        m_oOptions.m_eZoomType = (CUtil.teZoom)((int)e.KeyCode - 49);
+                                        m_oOptions.m_eZoomType = (CUtil.teZoom)(e.KeyCode - Keys.D1);
                                         TailleImage();
                                         Text = Text + " (" + m_oOptions.m_sZoom + ")";
                                     }
