@@ -41,7 +41,7 @@ namespace ArchiveImageLib
         private string m_sVolumeSuivant;
 
         // DPI de l'image
-        private int m_sDPI = 144;
+        private int m_iDPI = 144;
 
         private const float DPI_REF = 72.0f;
 
@@ -245,8 +245,8 @@ namespace ArchiveImageLib
         public bool setHDQuality
         {
             set {
-                if (value) m_sDPI = 288; // 72 * 4
-                else m_sDPI = 144; // 72 * 2 
+                if (value) m_iDPI = 288; // 72 * 4
+                else m_iDPI = 144; // 72 * 2 
             }
         }
         //******************************************************
@@ -263,7 +263,7 @@ namespace ArchiveImageLib
                 NativeMethodsPdf.BoundPage(m_oDoc, page, ref bnds);
                 int rotate = -1; // rotate is degrees,  > 360 or < 0 means no rotation
 
-                return RenderPage(m_oCtx, m_oDoc, page, bnds, m_sDPI, rotate);
+                return RenderPage(m_oCtx, m_oDoc, page, bnds, m_iDPI, rotate);
             }
             catch (Exception ex)
             {

@@ -39,7 +39,7 @@ namespace ArchiveImageLib
         private bool m_bTempFile= false;
 
         // DPI de l'image
-        private int m_sDPI = 150;
+        private int m_iDPI = 150;
 
         Pdf2Image m_oPdf;
 
@@ -69,7 +69,7 @@ namespace ArchiveImageLib
 
             //
             m_oPdf = new Pdf2Image(TmpStr);
-            m_sDPI = m_oPdf.Settings.Dpi;
+            m_iDPI = m_oPdf.Settings.Dpi;
             m_oPdf.Settings.ImageFormat = Cyotek.GhostScript.ImageFormat.Png24;
             
             
@@ -260,8 +260,8 @@ namespace ArchiveImageLib
         public bool setHDQuality
         {
             set {
-                if (value) m_oPdf.Settings.Dpi = m_sDPI * 2;
-                else m_oPdf.Settings.Dpi = m_sDPI;
+                if (value) m_oPdf.Settings.Dpi = m_iDPI * 2;
+                else m_oPdf.Settings.Dpi = m_iDPI;
             }
         }
 

@@ -243,14 +243,14 @@ namespace LireBD
          if (m_dLabel.Count == 0)
             CLanguageInit();
 
-         string sText_E;
-         // TryGetValue leaves sText_E null when the key is missing, which triggers the fallback
+         string sText;
+         // TryGetValue leaves sText null when the key is missing, which triggers the fallback
          // below. Example: a key with no entry returns its enum name, so eFade would come back as
          // the string eFade.
-         m_dLabel.TryGetValue(pLabel_I, out sText_E);
-         if (sText_E == null)
-            sText_E = pLabel_I.ToString();
-         return sText_E;
+         m_dLabel.TryGetValue(pLabel_I, out sText);
+         if (sText == null)
+            sText = pLabel_I.ToString();
+         return sText;
       }
 
    }

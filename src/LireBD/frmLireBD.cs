@@ -504,7 +504,7 @@ namespace LireBD
             }
         }
 
-        private Bitmap PictuerBoxFadeIn(Image img, int opacity)
+        private Bitmap PictureBoxFadeIn(Image img, int opacity)
         {
             Bitmap bmp = new Bitmap(img.Width, img.Height);  //Used for the resulting image
             Graphics graphics = Graphics.FromImage(bmp); //Used to draw the resulting image
@@ -798,7 +798,7 @@ namespace LireBD
             }
         }
 
-        private void tmrDisplayFrame_Tick(Image picSrc1, Image picSrc2)
+        private void DisplayFrame(Image picSrc1, Image picSrc2)
         {
             Bitmap src1 = (Bitmap)picSrc1.Clone();
             Bitmap src2 = (Bitmap)picSrc2.Clone();
@@ -857,7 +857,7 @@ namespace LireBD
             }
         }
 
-        private void tmrDisplayFrame_Tick(Image picSrc1, Image picSrc2, float pAlpha)
+        private void DisplayFrame(Image picSrc1, Image picSrc2, float pAlpha)
         {
 
             Bitmap src1 = (Bitmap)picSrc1.Clone();
@@ -911,8 +911,8 @@ namespace LireBD
             try
             {
                 InputOff();
-                string lNextVolume_E = m_oListImage.VolumeSuivant();
-                if (lNextVolume_E.Length > 0)
+                string lNextVolume = m_oListImage.VolumeSuivant();
+                if (lNextVolume.Length > 0)
                 {
                     bool bLastSerie = lblSuite.Text.Contains(">|");
                     if (bLastSerie)
@@ -920,7 +920,7 @@ namespace LireBD
                         MessageBox.Show("This was the last image of the current serie.");
                     }
 
-                    frmNextVolume lFrmNextVolume = new frmNextVolume(lNextVolume_E, bLastSerie);
+                    frmNextVolume lFrmNextVolume = new frmNextVolume(lNextVolume, bLastSerie);
                     if (lFrmNextVolume.bOK)
                     {
                         if (m_bPleinEcran)
@@ -935,7 +935,7 @@ namespace LireBD
 
                         if (lFrmNextVolume.ShowDialog() == DialogResult.Yes)
                         {
-                            chargerFichier(lNextVolume_E);
+                            chargerFichier(lNextVolume);
                         }
 
                         if (m_bPleinEcran && !m_oOptions.m_bCurseurPE)
