@@ -214,8 +214,7 @@ namespace ArchiveImageLib
             if ((pos == 0) && (posCover == 0) && (m_ListFile.Count > 1))
             {
                 Bitmap bmp = new Bitmap(Path.Combine(m_sRepertoire, m_ListFile[0]));
-                Size size = bmp.Size;
-                if ((size.Width / bmp.Size.Height > 2) || m_ListFile[0].ToLower().Contains("banner") || m_ListFile[0].ToLower().Contains("credit") || m_ListFile[0].ToLower().Contains("crédit"))
+                if ((bmp.Size.Width / bmp.Size.Height > 2) || m_ListFile[0].ToLower().Contains("banner") || m_ListFile[0].ToLower().Contains("credit") || m_ListFile[0].ToLower().Contains("crédit"))
                     posCover = 1;
                 bmp.Dispose();
             }
