@@ -263,15 +263,7 @@ namespace ArchiveImageLib
             }
             if (rtn == null)
             {
-                byte[] byteArray = ((MemoryStream)pBuffer).ToArray();
-
-                Stream stream = new MemoryStream(byteArray);
-
-
-                Bitmap img = new Bitmap(stream);
-                img.Dispose();
-
-                rtn = Image.FromStream(pBuffer);
+                rtn = Image.FromStream((MemoryStream)pBuffer);
                 // Permet de faire des conversions d'images dans des formats acceptés(affichés sans need d'un traitement special en amont)
                 if (rtn.PixelFormat == PixelFormat.Format8bppIndexed)
                 {
